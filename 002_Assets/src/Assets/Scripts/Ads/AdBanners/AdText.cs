@@ -1,0 +1,11 @@
+[System.Serializable]
+public class AdText
+{
+    public string keyword;
+    public string destUrl;
+    
+    public AdText()
+    {
+        
+    }
+}
