@@ -56,6 +56,8 @@ namespace UnityEngine.UI
         public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
 
         public virtual bool IsInteractable() => interactable;
+
+        public virtual void Select() => EventSystems.EventSystem.current.SetSelectedGameObject(gameObject);
     }
 
     public class Button : Selectable

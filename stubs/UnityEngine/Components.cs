@@ -42,6 +42,9 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => _parameters["State"] = stateName;
 
+        public void SetLayerWeight(int layerIndex, float weight) => _parameters["Layer" + layerIndex] = weight;
+        public float GetLayerWeight(int layerIndex) => GetFloat("Layer" + layerIndex);
+
         public void Rebind()
         {
             _parameters.Clear();

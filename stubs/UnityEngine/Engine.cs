@@ -436,7 +436,7 @@ namespace UnityEngine
         }
 
         // A script's exception is logged and the loop goes on, as Unity's does.
-        internal static void Guard(Action action)
+        public static void Guard(Action action)
         {
             try
             {

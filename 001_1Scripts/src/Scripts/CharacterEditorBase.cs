@@ -131,7 +131,7 @@ namespace HeroEditor.Common
         /// </summary>
         public void Reset()
         {
-            for (var i = 0; i < Character.Armor.Count; i++) Character.Armor[i] = null;
+            Character.Armor.Clear();
             for (var i = 0; i < Character.Bow.Count; i++) Character.Bow[i] = null;
 
             Character.Helmet = Character.HelmetMask = Character.Cape = Character.Back = Character.PrimaryMeleeWeapon = Character.SecondaryMeleeWeapon = Character.Shield = null;
@@ -453,7 +453,7 @@ namespace HeroEditor.Common
 
         private void OnPrimaryMeleeWeapon1hChanged(SpriteGroupEntry entry)
         {
-            CleanDropdowns(MeleeWeapon1HDropdown, MeleeWeaponPairedDropdown, ShieldDropdown);
+            if (entry != null) CleanDropdowns(MeleeWeapon1HDropdown, MeleeWeaponPairedDropdown, ShieldDropdown);
             Character.PrimaryMeleeWeapon = Sprite(entry);
             Character.WeaponType = Character.WeaponType == WeaponType.MeleePaired ? WeaponType.MeleePaired : WeaponType.Melee1H;
             BuildTrail(Character.PrimaryMeleeWeaponTrailRenderer, entry);
@@ -462,7 +462,7 @@ namespace HeroEditor.Common
 
         private void OnPrimaryMeleeWeapon2hChanged(SpriteGroupEntry entry)
         {
-            CleanDropdowns(MeleeWeapon2HDropdown);
+            if (entry != null) CleanDropdowns(MeleeWeapon2HDropdown);
             Character.PrimaryMeleeWeapon = Sprite(entry);
             Character.WeaponType = WeaponType.Melee2H;
             BuildTrail(Character.PrimaryMeleeWeaponTrailRenderer, entry);
@@ -471,7 +471,7 @@ namespace HeroEditor.Common
 
         private void OnSecondaryMeleeWeaponChanged(SpriteGroupEntry entry)
         {
-            CleanDropdowns(MeleeWeapon1HDropdown, MeleeWeaponPairedDropdown);
+            if (entry != null) CleanDropdowns(MeleeWeapon1HDropdown, MeleeWeaponPairedDropdown);
             Character.SecondaryMeleeWeapon = Sprite(entry);
             Character.WeaponType = WeaponType.MeleePaired;
             BuildTrail(Character.SecondaryMeleeWeaponTrailRenderer, entry);
@@ -501,7 +501,7 @@ namespace HeroEditor.Common
 
         private void OnFirearms1HChanged(SpriteGroupEntry entry)
         {
-            CleanDropdowns(Firearms1HDropdown, ShieldDropdown);
+            if (entry != null) CleanDropdowns(Firearms1HDropdown, ShieldDropdown);
             Character.Firearms = Sprites(entry);
             Character.WeaponType = WeaponType.Firearms1H;
             BuildFirearms(entry);
@@ -510,7 +510,7 @@ namespace HeroEditor.Common
 
         private void OnFirearms2HChanged(SpriteGroupEntry entry)
         {
-            CleanDropdowns(Firearms2HDropdown);
+            if (entry != null) CleanDropdowns(Firearms2HDropdown);
             Character.Firearms = Sprites(entry);
             Character.WeaponType = WeaponType.Firearms2H;
             BuildFirearms(entry);
@@ -528,7 +528,7 @@ namespace HeroEditor.Common
 
         private void OnShieldChanged(SpriteGroupEntry entry)
         {
-            CleanDropdowns(ShieldDropdown, MeleeWeapon1HDropdown, Firearms1HDropdown);
+            if (entry != null) CleanDropdowns(ShieldDropdown, MeleeWeapon1HDropdown, Firearms1HDropdown);
             Character.Shield = Sprite(entry);
 
             if (Character.WeaponType != WeaponType.Melee1H && Character.WeaponType != WeaponType.Firearms1H)
@@ -541,7 +541,7 @@ namespace HeroEditor.Common
 
         private void OnBowChanged(SpriteGroupEntry entry)
         {
-            CleanDropdowns(BowDropdown);
+            if (entry != null) CleanDropdowns(BowDropdown);
             Character.Bow = Sprites(entry);
             Character.WeaponType = WeaponType.Bow;
             AnimationManager.Reset();
@@ -559,7 +559,7 @@ namespace HeroEditor.Common
 
         private static List<Sprite> Sprites(SpriteGroupEntry entry)
         {
-            return entry == null ? new List<Sprite>() : entry.Sprites;
+            return entry == null ? new List<Sprite>() : entry.Sprites.ToList();
         }
 
         private void UpdateDropdown(Dropdown dropdown, List<SpriteGroupEntry> sprites, Sprite selected, Action<SpriteGroupEntry> onChange)

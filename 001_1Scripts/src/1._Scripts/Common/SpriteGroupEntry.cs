@@ -29,6 +29,7 @@ namespace HeroEditor.Common
             Name = name;
             Collection = collection;
             Sprite = sprite;
+            Sprites = new List<Sprite> { sprite };
             Multiple = false;
             Hash = sprite.texture.imageContentsHash.ToString();
         }

@@ -20,7 +20,7 @@ namespace HeroEditor.Common.Tools
          if (Input.GetKeyDown(KeyCode.S))
          {
             var path = GetPath();
-            System.IO.Directory.CreateDirectory(Directory);
+            System.IO.Directory.CreateDirectory(Path.GetDirectoryName(path));
             ScreenCapture.CaptureScreenshot(path, SuperSize);
             Debug.Log($"Screenshot saved to {path}");
          }

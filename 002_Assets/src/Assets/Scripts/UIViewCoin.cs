@@ -49,7 +49,7 @@ public class UIViewCoin : MonoBehaviour
 
     public void SetCoinValue()
     {
-        if (GameController.Instance.CurrentDifficulty == GameController.Difficulty.Small)
+        if (GameController.Instance.CurrentDifficulty == GameController.Difficulty.Easy)
         {
             _valueOfCoin = 1;
         }

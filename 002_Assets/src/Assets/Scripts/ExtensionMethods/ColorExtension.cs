@@ -160,7 +160,7 @@ public static class ColorExtension
         return color;
     }
 
-    public static Color WithAlpha(Color color, float alpha)
+    public static Color WithAlpha(this Color color, float alpha)
     {
         color.a = alpha;
         return color;

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+[DisallowMultipleComponent, RequireComponent(typeof(DebugController))]
+public class DebugButton : MonoBehaviour
+{
+}
