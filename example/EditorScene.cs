@@ -293,7 +293,7 @@ public static class EditorScene
         Button(editor.Editor, "Flip", editor.Flip);
         Button(editor.Editor, "Reset", editor.Reset);
         Button(editor.Editor, "ArmorParts", editor.SwitchToArmorParts);
-        Button(editor.Editor, "Navigate", () => editor.Navigate("https://assetstore.unity.com/search?q=hero%20editor"));
+        Button(editor.Editor, "Navigate", () => editor.Navigate("https://store.example/packages/hero-editor"));
         Button(editor.Editor, "LoadOther", () => editor.Load(other));
 
         // Editor only: the file dialog's default file
