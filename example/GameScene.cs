@@ -26,7 +26,6 @@ public static class GameScene
     private static readonly Dictionary<UIController.UIType, GameObject> Screens = new Dictionary<UIController.UIType, GameObject>();
     private static readonly Dictionary<string, Sprite> SpriteCache = new Dictionary<string, Sprite>();
     private static GameObject _hud;
-    private static GameObject _debug;
 
     public static void Build()
     {
@@ -458,16 +457,16 @@ public static class GameScene
         Set(score.gameObject.AddComponent<UIViewScore>(), "_scoreText", score);
 
         // Debug overlay
-        _debug = New("DebugController");
-        var debugController = _debug.AddComponent<DebugController>();
-        var debugCanvas = Ui("DebugCanvas", _debug.transform);
+        var debug = New("DebugController");
+        var debugController = debug.AddComponent<DebugController>();
+        var debugCanvas = Ui("DebugCanvas", debug.transform);
         debugCanvas.gameObject.AddComponent<Canvas>();
         Set(debugController, "_debugGO", Ui("Debug", debugCanvas).gameObject);
-        Set(_debug.AddComponent<DebugScreen>(), "_anchor", DebugController.AnchorType.BottomLeft);
-        Set(_debug.AddComponent<DebugFPS>(), "_anchor", DebugController.AnchorType.TopLeft);
-        _debug.AddComponent<DebugFile>();
-        _debug.AddComponent<DebugException>();
-        _debug.AddComponent<DebugButton>();
+        Set(debug.AddComponent<DebugScreen>(), "_anchor", DebugController.AnchorType.BottomLeft);
+        Set(debug.AddComponent<DebugFPS>(), "_anchor", DebugController.AnchorType.TopLeft);
+        debug.AddComponent<DebugFile>();
+        debug.AddComponent<DebugException>();
+        debug.AddComponent<DebugButton>();
 
         var demo = New("Demo").AddComponent<Demo>();
         Set(demo, "_testBool", true);
@@ -482,6 +481,8 @@ public static class GameScene
         Set(demo, "_testRectTransform", title.rectTransform);
         Set(demo, "_testImage", play.image);
         Set(demo, "_testButton", play);
+        Set(demo, "_testSlider", uiOptions.GetComponentInChildren<Slider>());
+        Set(demo, "_testTextMeshProUGUI", title);
 
         Runner.ScreenText = ScreenText;
         Engine.EndLoad();
@@ -493,20 +494,21 @@ public static class GameScene
     {
         var text = new StringBuilder();
         var active = _uiController.ActiveUI;
-        var panel = (RectTransform)Screens[active == UIController.UIType.Display ? UIController.UIType.MainMenu : active].transform.GetChild(0);
-        text.AppendLine($"UI: {active} (panel at {panel.anchoredPosition}, scale {panel.localScale.x:0.00})");
+        Screens.TryGetValue(active, out var screen);
+        var panel = screen == null ? null : (RectTransform)screen.transform.GetChild(0);
+        text.AppendLine($"UI: {active}" + (panel == null ? "" : $" (panel at {panel.anchoredPosition}, scale {panel.localScale.x:0.00})"));
 
-        if (Screens.TryGetValue(active, out var screen) && active != UIController.UIType.Game)
+        if (panel != null && active != UIController.UIType.Game)
         {
-            AppendTexts(text, screen.transform.GetChild(0));
-            text.AppendLine("  buttons: " + string.Join(", ", Buttons(screen.transform.GetChild(0))));
+            AppendTexts(text, panel);
+            text.AppendLine("  buttons: " + string.Join(", ", Buttons(panel)));
         }
 
         var player = Object.FindObjectOfType<PlayerController>();
-        var save = SaveGameController.Instance.SaveGameData;
-        text.AppendLine($"HUD: score {Find("Score")} | coins {Find("Coins")} | health {Find("Health")} ({Bar("HealthBar")}) | experience {Find("Experience")} ({Bar("ExperienceBar")})");
+        var playing = active == UIController.UIType.Game || active == UIController.UIType.Pause || active == UIController.UIType.Tutorial;
+        text.AppendLine($"HUD: score {Find("Score")} | coins {Find("Coins")}" + (playing ? $" | health {Find("Health")} ({Bar("HealthBar")}) | experience {Find("Experience")} ({Bar("ExperienceBar")})" : ""));
 
-        if (active == UIController.UIType.Game || active == UIController.UIType.Pause || active == UIController.UIType.Tutorial)
+        if (playing)
         {
             var sign = player.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite;
             var toggle = GameObject.Find("Toggle").GetComponent<Image>().sprite;

@@ -49,20 +49,21 @@ public static class Runner
 
         string Arg(int i) => words.Length > i ? words[i] : "";
         float Number(int i) => float.Parse(Arg(i), CultureInfo.InvariantCulture);
+        string Name(int last) => string.Join(" ", words.Skip(1).Take(words.Length - 1 - last)); // names may hold spaces
 
         switch (words[0])
         {
             case "click":
-                Use<Button>(Arg(1), x => x.onClick.Invoke());
+                Use<Button>(Name(0), x => x.onClick.Invoke());
                 break;
             case "toggle":
-                Use<Toggle>(Arg(1), x => x.isOn = !x.isOn);
+                Use<Toggle>(Name(0), x => x.isOn = !x.isOn);
                 break;
             case "slide":
-                Use<Slider>(Arg(1), x => x.value = Number(2));
+                Use<Slider>(Name(1), x => x.value = Number(words.Length - 1));
                 break;
             case "select":
-                Use<Dropdown>(Arg(1), x => x.value = (int)Number(2));
+                Use<Dropdown>(Name(1), x => x.value = (int)Number(words.Length - 1));
                 break;
             case "touch":
                 Engine.Touch(Number(1), Number(2));
