@@ -179,6 +179,7 @@ public class GameTests
         Assert.Contains("time x0.25", screen);
         screen = Run("wait 4.5");
         Assert.Contains("Ads: interstitial ad shown", screen);
+        Assert.Contains("Analytics: GameOver" + Environment.NewLine, screen);
         Assert.Contains("UI: GameOver", screen);
         Assert.Contains("ScoreText: Score: 10", screen);
         Assert.Contains("HighScoreText: High Score: 10", screen);

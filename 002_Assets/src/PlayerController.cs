@@ -573,7 +573,6 @@ public class PlayerController : MonoBehaviour
         float originalTimeScale = Time.timeScale;
         Time.timeScale = _slowMotionTimeScale;
         
-        GameController.Instance.IncrementGameOverCounter();
         _uiPause.SetPause(false);
         StartCoroutine(EndGame(originalTimeScale));
     }
