@@ -14,10 +14,6 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum LoopType { Restart, Yoyo, Incremental }
-
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-
     public enum Ease
     {
         Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InQuart, OutQuart, InOutQuart,
@@ -32,7 +28,6 @@ namespace DG.Tweening
         internal float Delay;
         internal Ease EaseType = Ease.OutQuad;
         internal int Loops = 1;
-        internal LoopType LoopKind;
         internal bool Unscaled;
         internal TweenCallback Completed;
         internal bool Nested;
@@ -42,18 +37,6 @@ namespace DG.Tweening
 
         internal abstract void Startup();
         internal abstract void Apply(float position);
-
-        public bool IsActive() => !Killed;
-
-        public void Kill(bool complete = false)
-        {
-            if (complete && !Killed)
-            {
-                Goto(float.MaxValue);
-            }
-
-            Killed = true;
-        }
 
         // Moves the tween to the given time since it was created (delay included); true once complete.
         internal bool Goto(float time)
@@ -77,18 +60,13 @@ namespace DG.Tweening
 
             if (complete || Duration <= 0f)
             {
-                local = Loops >= 0 && LoopKind == LoopType.Yoyo && Loops % 2 == 0 ? 0f : 1f;
+                local = 1f;
                 complete = Loops >= 0;
             }
             else
             {
                 var loop = (int)(position / Duration);
                 local = (position - loop * Duration) / Duration;
-
-                if (LoopKind == LoopType.Yoyo && loop % 2 == 1)
-                {
-                    local = 1f - local;
-                }
             }
 
             Apply(Easing.Evaluate(EaseType, local));
@@ -211,10 +189,8 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.EaseType = ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.Delay = delay; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.Loops = loops == 0 ? 1 : loops; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.LoopKind = loopType; return t.SetLoops(loops); }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.Unscaled = isIndependentUpdate; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.Completed = action; return t; }
-        public static Sequence Append(this Sequence s, Tween t) => s.Append(t);
     }
 
     public static class ShortcutExtensions
@@ -244,10 +220,8 @@ namespace DG.Tweening
         }
 
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) => Move(t, duration, s => endValue, false);
-        public static Tweener DOMoveX(this Transform t, float endValue, float duration, bool snapping = false) => Move(t, duration, s => new Vector3(endValue, s.y, s.z), false);
         public static Tweener DOMoveY(this Transform t, float endValue, float duration, bool snapping = false) => Move(t, duration, s => new Vector3(s.x, endValue, s.z), false);
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) => Move(t, duration, s => endValue, true);
-        public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration, bool snapping = false) => Move(t, duration, s => new Vector3(endValue, s.y, s.z), true);
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration, bool snapping = false) => Move(t, duration, s => new Vector3(s.x, endValue, s.z), true);
 
         private static Tweener Scale(Transform t, float duration, Func<Vector3, Vector3> end)
@@ -265,7 +239,7 @@ namespace DG.Tweening
         public static Tweener DOScaleX(this Transform t, float endValue, float duration) => Scale(t, duration, s => new Vector3(endValue, s.y, s.z));
         public static Tweener DOScaleY(this Transform t, float endValue, float duration) => Scale(t, duration, s => new Vector3(s.x, endValue, s.z));
 
-        public static Tweener DORotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DORotate(this Transform t, Vector3 endValue, float duration)
         {
             return To(t, duration, () =>
             {
@@ -316,15 +290,6 @@ namespace DG.Tweening
             }).SetEase(Ease.Linear);
         }
 
-        public static Tweener DOAnchorPos(this RectTransform t, Vector2 endValue, float duration, bool snapping = false)
-        {
-            return To(t, duration, () =>
-            {
-                var start = t.anchoredPosition;
-                return k => t.anchoredPosition = Vector2.LerpUnclamped(start, endValue, k);
-            });
-        }
-
         public static Tweener DOAnchorPos3D(this RectTransform t, Vector3 endValue, float duration, bool snapping = false)
         {
             return To(t, duration, () =>
@@ -348,17 +313,6 @@ namespace DG.Tweening
 
         public static Tweener DOColor(this Graphic g, Color endValue, float duration) => Colour(g, duration, s => endValue);
         public static Tweener DOFade(this Graphic g, float endValue, float duration) => Colour(g, duration, s => new Color(s.r, s.g, s.b, endValue));
-
-        public static Tweener DOColor(this SpriteRenderer r, Color endValue, float duration)
-        {
-            return To(r, duration, () =>
-            {
-                var start = r.color;
-                return k => r.color = Lerp(start, endValue, k);
-            });
-        }
-
-        public static Tweener DOFade(this SpriteRenderer r, float endValue, float duration) => r.DOColor(new Color(r.color.r, r.color.g, r.color.b, endValue), duration);
     }
 
     internal static class Easing

@@ -11,8 +11,6 @@ namespace TMPro
         TopLeft, Top, TopRight, TopJustified, Left, Center, Right, Justified, BottomLeft, Bottom, BottomRight, BottomJustified, Midline, Baseline
     }
 
-    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2, Underline = 4 }
-
     public class TMP_Text : MaskableGraphic
     {
         public string text = "";
@@ -20,8 +18,6 @@ namespace TMPro
         public TMP_FontAsset font;
         public bool enableWordWrapping = true;
         public bool isOverlay;
-        public bool richText = true;
-        public FontStyles fontStyle;
         public TextAlignmentOptions alignment = TextAlignmentOptions.TopLeft;
 
         public float alpha
@@ -32,6 +28,4 @@ namespace TMPro
     }
 
     public class TextMeshProUGUI : TMP_Text { }
-
-    public class TextMeshPro : TMP_Text { }
 }

@@ -8,15 +8,12 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     public abstract class UnityEventBase
     {
         internal readonly List<Delegate> Listeners = new List<Delegate>();
 
         public void RemoveAllListeners() => Listeners.Clear();
-
-        public int GetPersistentEventCount() => 0;
 
         internal void Raise(params object[] args)
         {
@@ -30,14 +27,12 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Listeners.Add(call);
-        public void RemoveListener(UnityAction call) => Listeners.Remove(call);
         public void Invoke() => Raise();
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Listeners.Remove(call);
         public void Invoke(T0 arg0) => Raise(arg0);
     }
 }
@@ -65,7 +60,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position;
         public Vector2 scrollDelta;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }

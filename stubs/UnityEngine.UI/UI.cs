@@ -8,8 +8,6 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
-        public Material material;
         public RectTransform rectTransform => transform as RectTransform;
     }
 
@@ -17,35 +15,15 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
         public Sprite sprite;
-        public Type type;
-        public float fillAmount = 1f;
-        public bool preserveAspect;
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
-    }
-
-    public class Text : MaskableGraphic
-    {
-        public string text = "";
-        public int fontSize = 14;
     }
 
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor, selectedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
+        public Color normalColor, disabledColor;
+        public float colorMultiplier;
 
-        public static ColorBlock defaultColorBlock => new ColorBlock
-        {
-            normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f), pressedColor = new Color(0.78f, 0.78f, 0.78f),
-            selectedColor = new Color(0.96f, 0.96f, 0.96f), disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f), colorMultiplier = 1f, fadeDuration = 0.1f
-        };
+        public static ColorBlock defaultColorBlock => new ColorBlock { normalColor = Color.white, disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f), colorMultiplier = 1f };
     }
 
     public class Selectable : UIBehaviour
@@ -74,7 +52,6 @@ namespace UnityEngine.UI
         private bool _isOn = true;
 
         public ToggleEvent onValueChanged = new ToggleEvent();
-        public Graphic graphic;
 
         public bool isOn
         {
@@ -90,8 +67,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(value);
             }
         }
-
-        public void SetIsOnWithoutNotify(bool value) => _isOn = value;
     }
 
     public class Slider : Selectable
@@ -101,16 +76,14 @@ namespace UnityEngine.UI
         private float _value;
 
         public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue;
-        public float maxValue = 1f;
-        public bool wholeNumbers;
 
+        // Unity's default range, 0 to 1.
         public float value
         {
             get => _value;
             set
             {
-                var v = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
+                var v = Mathf.Clamp01(value);
 
                 if (v == _value)
                 {
@@ -123,21 +96,14 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable
-    {
-        public float value;
-        public float size = 0.2f;
-    }
+    public class Scrollbar : Selectable { }
 
     public class Dropdown : Selectable
     {
         public class OptionData
         {
             public string text;
-            public Sprite image;
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
-            public OptionData(Sprite image) { this.image = image; }
         }
 
         public class DropdownEvent : UnityEvent<int> { }
@@ -146,7 +112,6 @@ namespace UnityEngine.UI
 
         public List<OptionData> options = new List<OptionData>();
         public DropdownEvent onValueChanged = new DropdownEvent();
-        public Text captionText;
 
         // The caption the dropdown shows (set by RefreshShownValue, as Unity's does).
         public string shownText { get; private set; } = "";
@@ -172,19 +137,12 @@ namespace UnityEngine.UI
         public void RefreshShownValue()
         {
             shownText = _value < options.Count ? options[_value].text : "";
-
-            if (captionText != null)
-            {
-                captionText.text = shownText;
-            }
         }
     }
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content;
         public float verticalNormalizedPosition = 1f;
-        public float horizontalNormalizedPosition;
 
         public virtual void OnScroll(PointerEventData data)
         {
@@ -197,10 +155,6 @@ namespace UnityEngine.UI
 
     public class RectMask2D : UIBehaviour { }
 
-    public class CanvasScaler : UIBehaviour { }
-
-    public class GraphicRaycaster : UIBehaviour { }
-
     public abstract class LayoutGroup : UIBehaviour
     {
         public RectOffset padding = new RectOffset();
@@ -212,13 +166,9 @@ namespace UnityEngine.UI
         public float spacing;
         public bool childForceExpandWidth = true;
         public bool childForceExpandHeight = true;
-        public bool childControlWidth = true;
-        public bool childControlHeight = true;
     }
 
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 
     public class ContentSizeFitter : UIBehaviour
     {

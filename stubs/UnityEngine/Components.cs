@@ -16,8 +16,6 @@ namespace UnityEngine
         private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
         private readonly List<(string trigger, float time, string method)> _events = new List<(string, float, string)>();
 
-        public float speed = 1f;
-
         // The start registers a clip's animation events: after SetTrigger(trigger), method is sent after time.
         public void AddEvent(string trigger, float time, string method) => _events.Add((trigger, time, method));
 
@@ -32,32 +30,21 @@ namespace UnityEngine
         }
 
         public void ResetTrigger(string name) => _parameters[name] = false;
-        public bool GetTrigger(string name) => GetBool(name);
         public void SetBool(string name, bool value) => _parameters[name] = value;
         public bool GetBool(string name) => _parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetInteger(string name, int value) => _parameters[name] = value;
-        public int GetInteger(string name) => _parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetFloat(string name, float value) => _parameters[name] = value;
         public float GetFloat(string name) => _parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => _parameters["State"] = stateName;
-
         public void SetLayerWeight(int layerIndex, float weight) => _parameters["Layer" + layerIndex] = weight;
         public float GetLayerWeight(int layerIndex) => GetFloat("Layer" + layerIndex);
-
-        public void Rebind()
-        {
-            _parameters.Clear();
-        }
     }
 
     public class AudioClip : Object
     {
-        public float length { get; private set; }
-
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+            return new AudioClip { name = name };
         }
     }
 
@@ -65,13 +52,10 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
         public float volume = 1f;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
             Console.WriteLine($"Audio: play {(clip == null ? "nothing" : clip.name)}{(loop ? " (loop)" : "")} at volume {volume:0.##}");
         }
 
@@ -79,14 +63,11 @@ namespace UnityEngine
         {
             Console.WriteLine($"Audio: play {(oneShot == null ? "nothing" : oneShot.name)} at volume {volume * volumeScale:0.##}");
         }
-
-        public void Stop() => isPlaying = false;
     }
 
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
 
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
@@ -114,14 +95,11 @@ namespace UnityEngine
         }
     }
 
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-
+    // Moves by its velocity; no gravity or forces.
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
         public float gravityScale = 1f;
-        public bool isKinematic;
-        public RigidbodyType2D bodyType;
     }
 
     public class Camera : Behaviour
@@ -129,7 +107,6 @@ namespace UnityEngine
         public bool orthographic = true;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
         public RenderTexture targetTexture;
 
@@ -146,12 +123,6 @@ namespace UnityEngine
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            var center = transform.position;
-            return new Vector3(((position.x - center.x) / (orthographicSize * aspect) + 1f) / 2f * pixelWidth, ((position.y - center.y) / orthographicSize + 1f) / 2f * pixelHeight, position.z - center.z);
-        }
 
         internal Bounds View => new Bounds(transform.position, new Vector3(2f * orthographicSize * aspect, 2f * orthographicSize, 0f));
 
@@ -172,7 +143,6 @@ namespace UnityEngine
         public Color color = Color.white;
         public Shader shader;
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; name = source.name; }
     }
 
     public class Renderer : Component
@@ -181,8 +151,6 @@ namespace UnityEngine
         public bool enabled { get => Enabled; set => Enabled = value; }
         public Material sharedMaterial;
         public Material material { get => sharedMaterial; set => sharedMaterial = value; }
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
         public bool isVisible
@@ -229,14 +197,12 @@ namespace UnityEngine
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     public enum RenderTextureFormat { ARGB32 = 0, Default = 7 }
     public enum RenderTextureReadWrite { Default, Linear, sRGB }
-    public enum FilterMode { Point, Bilinear, Trilinear }
 
     public class Texture : Object
     {
         internal Color[] Pixels;
         public virtual int width { get; protected set; }
         public virtual int height { get; protected set; }
-        public FilterMode filterMode = FilterMode.Bilinear;
 
         protected void Allocate(int w, int h, Color fill)
         {
@@ -277,11 +243,8 @@ namespace UnityEngine
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             Allocate(width, height, new Color(0.804f, 0.804f, 0.804f, 0.804f));
-            format = textureFormat;
         }
 
-        public TextureFormat format { get; }
-        public bool isReadable => true;
 
         public Color GetPixel(int x, int y) => Pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
 
@@ -427,19 +390,12 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         public static RenderTexture active;
-        public int depth;
-
         public RenderTexture(int width, int height, int depth)
         {
             Allocate(width, height, Color.clear);
-            this.depth = depth;
         }
 
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite) => new RenderTexture(width, height, depthBuffer);
-
-        public static void ReleaseTemporary(RenderTexture temp)
-        {
-        }
     }
 
     public static class Graphics
@@ -501,12 +457,8 @@ namespace UnityEngine
         }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
     public class Canvas : Behaviour
     {
         public Camera worldCamera;
-        public RenderMode renderMode;
-        public int sortingOrder;
     }
 }

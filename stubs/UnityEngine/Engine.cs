@@ -552,8 +552,6 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour owner, string method, float time) => Invokes.Add((owner, method, Time.TimeD + time));
 
-        internal static void CancelInvoke(MonoBehaviour owner) => Invokes.RemoveAll(x => ReferenceEquals(x.owner, owner));
-
         #endregion
 
         #region Frame loop

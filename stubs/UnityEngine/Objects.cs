@@ -48,10 +48,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
 
-        public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-
         public static void DontDestroyOnLoad(Object target)
         {
             // One scene is ever loaded by the stand-in, so nothing to keep.
@@ -59,24 +55,16 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, null, null);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Instantiate(original, null, null, parent);
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Instantiate(original, position, rotation, null);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Instantiate(original, position, rotation, parent);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
         public static Object FindObjectOfType(Type type) => Engine.FindObjects(type).FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T)).Cast<T>().ToArray();
-
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindObjects(type).ToArray();
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public sealed class GameObject : Object
     {
@@ -86,7 +74,6 @@ namespace UnityEngine
         internal Transform TransformComponent;
 
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 
@@ -159,10 +146,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => Components.OfType<T>().FirstOrDefault();
 
-        public Component GetComponent(Type type) => Components.FirstOrDefault(type.IsInstanceOfType);
-
-        public T[] GetComponents<T>() => Components.OfType<T>().ToArray();
-
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -202,8 +185,6 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
-
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             var received = false;
@@ -220,8 +201,6 @@ namespace UnityEngine
         }
 
         public static GameObject Find(string name) => Engine.SceneObjects.FirstOrDefault(x => x.name == name && x.activeInHierarchy);
-
-        public static GameObject FindWithTag(string tag) => Engine.SceneObjects.FirstOrDefault(x => x.tag == tag && x.activeInHierarchy);
     }
 
     public class Component : Object
@@ -234,13 +213,9 @@ namespace UnityEngine
         public string tag { get => Owner.tag; set => Owner.tag = value; }
         public bool CompareTag(string value) => Owner.tag == value;
         public T GetComponent<T>() => Owner.GetComponent<T>();
-        public Component GetComponent(Type type) => Owner.GetComponent(type);
-        public T[] GetComponents<T>() => Owner.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => Owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Owner.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => Owner.GetComponentInParent<T>();
-        public void SendMessage(string methodName) => Owner.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => Owner.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -278,10 +253,6 @@ namespace UnityEngine
         public void StopAllCoroutines() => Engine.StopAllCoroutines(this);
 
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
-
-        public void CancelInvoke() => Engine.CancelInvoke(this);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public sealed class Coroutine
@@ -307,10 +278,6 @@ namespace UnityEngine
         internal readonly float Seconds;
         public WaitForSecondsRealtime(float time) { Seconds = time; }
     }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public enum Space { World, Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -382,11 +349,7 @@ namespace UnityEngine
 
         private static float Divide(float a, float b) => b == 0f ? 0f : a / b;
 
-        public void Translate(Vector3 translation) => position += translation;
-
         public Transform parent { get => Parent; set => SetParent(value, true); }
-
-        public Transform root => Parent == null ? this : Parent.root;
 
         public void SetParent(Transform p) => SetParent(p, true);
 
@@ -433,8 +396,6 @@ namespace UnityEngine
             return node;
         }
 
-        public int GetSiblingIndex() => Parent == null ? 0 : Parent.Children.IndexOf(this);
-
         public void SetSiblingIndex(int index)
         {
             if (Parent == null)
@@ -449,8 +410,6 @@ namespace UnityEngine
         public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public bool IsChildOf(Transform p) => this == p || (Parent != null && Parent.IsChildOf(p));
 
         public IEnumerator GetEnumerator() => Children.ToList().GetEnumerator();
     }
@@ -475,15 +434,11 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } public RequireComponent(Type type, Type type2) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName; public string menuName; }
 }
 
 namespace UnityEngine.Serialization

@@ -17,11 +17,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)TimeD;
-        public static float unscaledTime => (float)UnscaledD;
-        public static float timeSinceLevelLoad => (float)TimeD;
         public static float realtimeSinceStartup => (float)RealtimeD;
-        public static int frameCount => Engine.FrameCount;
-        public static float fixedDeltaTime = 0.02f;
 
         public static float timeScale
         {
@@ -50,11 +46,8 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public enum KeyCode
@@ -75,7 +68,6 @@ namespace UnityEngine
 
         public static bool multiTouchEnabled { get; set; } = true;
         public static int touchCount => _touch.HasValue ? 1 : 0;
-        public static Vector3 mousePosition => _touch.HasValue ? (Vector3)_touch.Value.position : Vector3.zero;
 
         public static Touch GetTouch(int index)
         {
@@ -88,12 +80,6 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(KeyCode key) => Down.Contains(key);
-
-        public static bool GetMouseButton(int button) => button == 0 && _touch.HasValue && _touch.Value.phase != TouchPhase.Ended;
-
-        public static bool GetMouseButtonDown(int button) => button == 0 && _touch.HasValue && _touch.Value.phase == TouchPhase.Began;
-
-        public static bool GetMouseButtonUp(int button) => button == 0 && _touch.HasValue && _touch.Value.phase == TouchPhase.Ended;
 
         internal static void Queue(Vector2? position, TouchPhase phase) => Queued.Enqueue((position, phase));
 
@@ -108,16 +94,13 @@ namespace UnityEngine
 
                 if (phase == TouchPhase.Began || _touch.HasValue)
                 {
-                    var old = _touch ?? new Touch();
-                    var newPosition = position ?? old.position;
-                    _touch = new Touch { position = newPosition, deltaPosition = phase == TouchPhase.Began ? Vector2.zero : newPosition - old.position, phase = phase, tapCount = 1 };
+                    _touch = new Touch { position = position ?? _touch.Value.position, phase = phase };
                 }
             }
             else if (_touch.HasValue)
             {
                 var t = _touch.Value;
                 t.phase = TouchPhase.Stationary;
-                t.deltaPosition = Vector2.zero;
                 _touch = t;
             }
         }
@@ -146,12 +129,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogWarning(object message) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
 
         public static void LogException(Exception exception)
         {
@@ -185,7 +164,6 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static bool isEditor { get; set; }
-        public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = -1;
         public static string productName { get; set; } = "Rock Paper Scissors";
 
