@@ -96,7 +96,16 @@ public class GameTests
 
         screen = Run("touch 200 100", "wait 2.5", "release");
         Assert.Contains("x -7.6 facing left", screen);
-        Assert.Contains("camera x -7.1 | background tiles at -10 0 -20", screen);
+        Assert.Contains("camera x -7.0 | background tiles at -10 0 -20", screen);
+
+        // Walking on into the next enemy: the hero stops at it, they fight, and he walks on once it is dead.
+        screen = Run("touch 200 100", "wait 2.5");
+        Assert.Contains("health 95", screen);
+        Assert.Contains("x -12.8 facing left", screen);
+        Assert.Contains("x -13.7 Rock Neutral", screen);
+        screen = Run("wait 1.5");
+        Assert.Contains("score 20", screen);
+        Assert.Contains("x -16.5 facing left", screen);
     }
 
     [Fact]
@@ -123,6 +132,8 @@ public class GameTests
         Assert.Contains("Audio: play BattleCry", screen);
         Assert.Contains("experience Supercharge Active! (bar 1.00)", screen);
         Assert.Contains("scale 1.50, damage 20", screen);
+        Assert.Contains("shows: Supercharge!", screen);
+        Assert.Contains("SuperchargeText scale 0.00", Run("wait 1"));
         screen = Run("wait 5");
         Assert.Contains("experience 0/50 (bar 0.00)", screen);
         Assert.Contains("scale 1.00, damage 10", screen);
@@ -166,8 +177,8 @@ public class GameTests
         Assert.Contains("health 100", screen);
         screen = Run("wait 1", "touch 1700 100", "release", "wait 2");
         Assert.Contains("Audio: play Coin", screen);
-        Assert.Contains("coins 1 ", screen);
-        Assert.Equal(1, Data.Coin);
+        Assert.Contains("coins 2 ", screen);
+        Assert.Equal(2, Data.Coin);
     }
 
     [Fact]

@@ -708,6 +708,7 @@ public class PlayerController : MonoBehaviour
         }
 
         SetupPlayerStats();
+        FindObjectOfType<SuperchargeText>().Display();
 
         Invoke("RemoveSupercharge", _superchargeLength);
     }

@@ -116,6 +116,7 @@ public class Enemy : MonoBehaviour {
 			_attack = true;
 
 			_takingDamage = (!_facingLeft && _playerController.FacingLeft) || (_facingLeft && !_playerController.FacingLeft);
+			_playerController.CheckSurroundings();
 
 			StopMoving();
 		} else if (other.gameObject.CompareTag("Arrow")) {
@@ -132,6 +133,7 @@ public class Enemy : MonoBehaviour {
 		if (other.gameObject.CompareTag("Player")) {
 			_attack = false;
 			_takingDamage = false;
+			_playerController.CheckSurroundings();
 
 			StartMoving(_facingLeft);
 		} else if (other.gameObject.CompareTag("Wall")) {
