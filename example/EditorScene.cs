@@ -385,6 +385,13 @@ public static class EditorScene
         foreach (var dropdown in UnityEngine.Object.FindObjectsOfType<Dropdown>())
         {
             text.AppendLine($"{dropdown.name}: {dropdown.shownText}");
+
+            var list = dropdown.GetComponentInChildren<ScrollRect>();
+
+            if (list != null)
+            {
+                text.AppendLine($"  list at {list.verticalNormalizedPosition:0.00}: " + string.Join(" | ", list.GetComponentsInChildren<Toggle>().Select(x => x.name + (x.isOn ? " (on)" : "") + (x.interactable ? "" : " (not interactable)"))));
+            }
         }
 
         text.AppendLine($"Character: {character.WeaponType}, hair mask {character.HairMaskType} ({SpriteName(character.HairMask.sprite)}), scale {character.transform.localScale.x}, animation layer {AnimationLayer(editor.AnimationManager.Animator)}");

@@ -35,7 +35,7 @@ public static class Program
 
         UnityEngine.Random.InitState(Environment.TickCount);
         Engine.Step();
-        Console.WriteLine($"Scene '{scene}' started. Commands: click, toggle, slide, select, touch, drag, release, key, send, wait, screen, save, load, quit.");
+        Console.WriteLine($"Scene '{scene}' started. Commands: click, toggle, slide, select, hover, leave, touch, drag, release, key, send, wait, screen, save, load, quit.");
 
         string line;
 

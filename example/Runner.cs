@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
@@ -54,7 +55,15 @@ public static class Runner
         switch (words[0])
         {
             case "click":
-                Use<Button>(Name(0), x => x.onClick.Invoke());
+                if (Object.FindObjectsOfType<Dropdown>().Any(x => x.name == Name(0)))
+                {
+                    Use<Dropdown>(Name(0), Open);
+                }
+                else
+                {
+                    Use<Button>(Name(0), x => x.onClick.Invoke());
+                }
+
                 break;
             case "toggle":
                 Use<Toggle>(Name(0), x => x.isOn = !x.isOn);
@@ -63,7 +72,26 @@ public static class Runner
                 Use<Slider>(Name(1), x => x.value = Number(words.Length - 1));
                 break;
             case "select":
-                Use<Dropdown>(Name(1), x => x.value = (int)Number(words.Length - 1));
+                Use<Dropdown>(Name(1), x =>
+                {
+                    if (x.GetComponentInChildren<ScrollRect>() == null)
+                    {
+                        Open(x);
+                        Engine.Step();
+                    }
+
+                    Item(x, (int)Number(words.Length - 1), item =>
+                    {
+                        Pointer(item, EventTriggerType.PointerClick);
+                        item.isOn = !item.isOn;
+                    });
+                });
+                break;
+            case "hover":
+                Use<Dropdown>(Name(1), x => Item(x, (int)Number(words.Length - 1), item => Pointer(item, EventTriggerType.PointerEnter)));
+                break;
+            case "leave":
+                Use<Dropdown>(Name(0), x => Pointer(x, EventTriggerType.PointerExit));
                 break;
             case "touch":
                 Engine.Touch(Number(1), Number(2));
@@ -127,6 +155,38 @@ public static class Runner
         {
             Engine.Guard(() => action(control));
         }
+    }
+
+    // A click on a dropdown: the pointer goes up on it, then it opens its list.
+    private static void Open(Dropdown dropdown)
+    {
+        Pointer(dropdown, EventTriggerType.PointerUp);
+        dropdown.Show();
+    }
+
+    // An item of the dropdown's open list; a header or other item that can't be picked is refused.
+    private static void Item(Dropdown dropdown, int index, Action<Toggle> action)
+    {
+        var items = dropdown.GetComponentsInChildren<Toggle>();
+
+        if (dropdown.GetComponentInChildren<ScrollRect>() == null || index < 0 || index >= items.Length)
+        {
+            Console.WriteLine($"{dropdown.name} has no open list with an item {index}");
+        }
+        else if (!items[index].IsInteractable())
+        {
+            Console.WriteLine($"{items[index].name} is not interactable");
+        }
+        else
+        {
+            action(items[index]);
+        }
+    }
+
+    // What the event system sends to the object's EventTrigger when the pointer does something over it.
+    private static void Pointer(Component target, EventTriggerType id)
+    {
+        target.GetComponent<EventTrigger>()?.Execute(id, new PointerEventData(EventSystem.current));
     }
 
     /// <summary>

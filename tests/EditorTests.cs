@@ -37,6 +37,14 @@ public class EditorTests
         Assert.Contains("MeleeWeapon1HDropdown: Sword", screen);
         Assert.Contains("Character/Head: Human [Paint] #FFFFFFFF paint", screen);
         Assert.Contains("Body/Torso: Human [Paint]/Torso", screen);
+        Assert.Contains("animation layer Melee1H", screen);
+
+        // The open list: headers can't be picked, hovering an entry shows it, moving out puts the chosen one back
+        screen = Run("click HeadDropdown", "wait 0.1", "select HeadDropdown 1", "hover HeadDropdown 5");
+        Assert.Contains("Item 1: <b>Basic</b> (not interactable) | Item 2: Human [Paint] (on)", screen);
+        Assert.Contains("Item 1: <b>Basic</b> is not interactable", screen);
+        Assert.Contains("Character/Head: Skeleton", screen);
+        Assert.Contains("Character/Head: Human [Paint] #FFFFFFFF paint", Run("leave HeadDropdown"));
     }
 
     [Theory]
@@ -168,18 +176,27 @@ public class EditorTests
         Assert.Contains("HeadDropdown: Skeleton", other);
         Assert.Contains("Character/Hair: Long [Paint] #CC331AFF paint", other);
         Assert.Contains("Character: Melee2H", other);
+        Assert.Contains("animation layer Melee2H", other);
+        Assert.Equal(other, Run("click Reset", "click LoadOther"));
     }
 
-    [Fact]
-    public void FailedLoadLeavesCharacter()
+    [Theory]
+    [InlineData(null, "FileNotFoundException")]
+    [InlineData("{}", "KeyNotFoundException")]
+    public void FailedLoadLeavesCharacter(string file, string exception)
     {
         Start();
 
+        var path = Application.persistentDataPath + "/c.json";
         var before = Run();
-        var screen = Run("load " + Application.persistentDataPath + "/missing.json");
 
-        Assert.Contains("FileNotFoundException", screen);
+        if (file != null) File.WriteAllText(path, file);
+
+        var screen = Run("load " + path);
+
+        Assert.Contains(exception, screen);
         Assert.EndsWith(before, screen);
+        Assert.DoesNotContain(Engine.SceneObjects, x => x.name.EndsWith("(Clone)"));
     }
 
     [Fact]

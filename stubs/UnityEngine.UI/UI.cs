@@ -138,6 +138,39 @@ namespace UnityEngine.UI
         {
             shownText = _value < options.Count ? options[_value].text : "";
         }
+
+        // What a click on it does: opens the list, a child "Dropdown List" with a ScrollRect and an item
+        // "Item i: text" with a Toggle for each option (on for the current value); picking an item sets the
+        // value and closes the list.
+        public void Show()
+        {
+            if (transform.Find("Dropdown List") != null)
+            {
+                return;
+            }
+
+            var list = new GameObject("Dropdown List", typeof(RectTransform));
+
+            list.transform.SetParent(transform, false);
+            list.AddComponent<ScrollRect>();
+
+            for (var i = 0; i < options.Count; i++)
+            {
+                var index = i;
+                var item = new GameObject($"Item {i}: {options[i].text}", typeof(RectTransform));
+
+                item.transform.SetParent(list.transform, false);
+
+                var toggle = item.AddComponent<Toggle>();
+
+                toggle.isOn = i == _value;
+                toggle.onValueChanged.AddListener(x =>
+                {
+                    value = index;
+                    Destroy(list);
+                });
+            }
+        }
     }
 
     public class ScrollRect : UIBehaviour

@@ -61,41 +61,47 @@ namespace HeroEditor.Common
             var melee = SpriteCollection.MeleeWeapon1H.Concat(SpriteCollection.MeleeWeapon2H).ToList();
             var character = Instantiate(Character); // The saved character is built on a copy, then loaded as any other character
 
-            character.Head = Find(SpriteCollection.Head, data[nameof(Character.Head)]);
-            character.Ears = Find(SpriteCollection.Ears, data[nameof(Character.Ears)]);
-            character.Hair = Find(SpriteCollection.Hair, data[nameof(Character.Hair)]);
-            character.Eyebrows = Find(SpriteCollection.Eyebrows, data[nameof(Character.Eyebrows)]);
-            character.Eyes = Find(SpriteCollection.Eyes, data[nameof(Character.Eyes)]);
-            character.Mouth = Find(SpriteCollection.Mouth, data[nameof(Character.Mouth)]);
-            character.Beard = Find(SpriteCollection.Beard, data[nameof(Character.Beard)]);
-            character.Body = FindAll(SpriteCollection.Body, data[nameof(Character.Body)]);
-            character.Helmet = Find(SpriteCollection.Helmet, data[nameof(Character.Helmet)]);
-            character.HelmetMask = Find(SpriteCollection.HelmetMask, data[nameof(Character.HelmetMask)]);
-            character.Glasses = Find(SpriteCollection.Glasses, data[nameof(Character.Glasses)]);
-            character.Mask = Find(SpriteCollection.Mask, data[nameof(Character.Mask)]);
-            character.Armor = FindAll(SpriteCollection.Armor, data[nameof(Character.Armor)]);
-            character.Cape = Find(SpriteCollection.Cape, data[nameof(Character.Cape)]);
-            character.Back = Find(SpriteCollection.Back, data[nameof(Character.Back)]);
-            character.PrimaryMeleeWeapon = Find(melee, data[nameof(Character.PrimaryMeleeWeapon)]);
-            character.SecondaryMeleeWeapon = Find(melee, data[nameof(Character.SecondaryMeleeWeapon)]);
-            character.Shield = Find(SpriteCollection.Shield, data[nameof(Character.Shield)]);
-            character.Bow = FindAll(SpriteCollection.Bow, data[nameof(Character.Bow)]);
-            character.Firearms = FindAll(firearms, data[nameof(Character.Firearms)]);
-            character.WeaponType = (WeaponType)Enum.Parse(typeof(WeaponType), data[nameof(Character.WeaponType)]);
-            character.HairMaskType = (HairMaskType)Enum.Parse(typeof(HairMaskType), data[nameof(Character.HairMaskType)]);
-            character.Initialize();
-
-            var renderers = character.GetComponentsInChildren<SpriteRenderer>(true);
-            var colors = data["Colors"].Split(',');
-
-            for (var i = 0; i < renderers.Length; i++)
+            try
             {
-                ColorUtility.TryParseHtmlString("#" + colors[i], out var color);
-                renderers[i].color = color;
-            }
+                character.Head = Find(SpriteCollection.Head, data[nameof(Character.Head)]);
+                character.Ears = Find(SpriteCollection.Ears, data[nameof(Character.Ears)]);
+                character.Hair = Find(SpriteCollection.Hair, data[nameof(Character.Hair)]);
+                character.Eyebrows = Find(SpriteCollection.Eyebrows, data[nameof(Character.Eyebrows)]);
+                character.Eyes = Find(SpriteCollection.Eyes, data[nameof(Character.Eyes)]);
+                character.Mouth = Find(SpriteCollection.Mouth, data[nameof(Character.Mouth)]);
+                character.Beard = Find(SpriteCollection.Beard, data[nameof(Character.Beard)]);
+                character.Body = FindAll(SpriteCollection.Body, data[nameof(Character.Body)]);
+                character.Helmet = Find(SpriteCollection.Helmet, data[nameof(Character.Helmet)]);
+                character.HelmetMask = Find(SpriteCollection.HelmetMask, data[nameof(Character.HelmetMask)]);
+                character.Glasses = Find(SpriteCollection.Glasses, data[nameof(Character.Glasses)]);
+                character.Mask = Find(SpriteCollection.Mask, data[nameof(Character.Mask)]);
+                character.Armor = FindAll(SpriteCollection.Armor, data[nameof(Character.Armor)]);
+                character.Cape = Find(SpriteCollection.Cape, data[nameof(Character.Cape)]);
+                character.Back = Find(SpriteCollection.Back, data[nameof(Character.Back)]);
+                character.PrimaryMeleeWeapon = Find(melee, data[nameof(Character.PrimaryMeleeWeapon)]);
+                character.SecondaryMeleeWeapon = Find(melee, data[nameof(Character.SecondaryMeleeWeapon)]);
+                character.Shield = Find(SpriteCollection.Shield, data[nameof(Character.Shield)]);
+                character.Bow = FindAll(SpriteCollection.Bow, data[nameof(Character.Bow)]);
+                character.Firearms = FindAll(firearms, data[nameof(Character.Firearms)]);
+                character.WeaponType = (WeaponType)Enum.Parse(typeof(WeaponType), data[nameof(Character.WeaponType)]);
+                character.HairMaskType = (HairMaskType)Enum.Parse(typeof(HairMaskType), data[nameof(Character.HairMaskType)]);
+                character.Initialize();
 
-            Load(character);
-            Destroy(character.gameObject);
+                var renderers = character.GetComponentsInChildren<SpriteRenderer>(true);
+                var colors = data["Colors"].Split(',');
+
+                for (var i = 0; i < renderers.Length; i++)
+                {
+                    ColorUtility.TryParseHtmlString("#" + colors[i], out var color);
+                    renderers[i].color = color;
+                }
+
+                Load(character);
+            }
+            finally
+            {
+                Destroy(character.gameObject);
+            }
         }
 
         protected override void BuildFirearms(SpriteGroupEntry entry)

@@ -159,7 +159,7 @@ namespace HeroEditor.Common
 
             // Reset sprite lists
             Character.Head = character.Head;
-            Character.Body = character.Body;
+            Character.Body = character.Body.ToList();
             Character.Ears = character.Ears;
             Character.Hair = character.Hair;
             Character.HairMaskType = character.HairMaskType;
@@ -171,14 +171,14 @@ namespace HeroEditor.Common
             Character.HelmetMask = character.HelmetMask;
             Character.Glasses = character.Glasses;
             Character.Mask = character.Mask;
-            Character.Armor = character.Armor;
+            Character.Armor = character.Armor.ToList();
             Character.PrimaryMeleeWeapon = character.PrimaryMeleeWeapon;
             Character.SecondaryMeleeWeapon = character.SecondaryMeleeWeapon;
             Character.Cape = character.Cape;
             Character.Back = character.Back;
             Character.Shield = character.Shield;
-            Character.Bow = character.Bow;
-            Character.Firearms = character.Firearms;
+            Character.Bow = character.Bow.ToList();
+            Character.Firearms = character.Firearms.ToList();
             Character.Initialize();
 
             // Colors
