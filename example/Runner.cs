@@ -169,7 +169,7 @@ public static class Runner
     {
         var items = dropdown.GetComponentsInChildren<Toggle>();
 
-        if (dropdown.GetComponentInChildren<ScrollRect>() == null || index < 0 || index >= items.Length)
+        if (index < 0 || index >= items.Length)
         {
             Console.WriteLine($"{dropdown.name} has no open list with an item {index}");
         }
