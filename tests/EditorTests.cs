@@ -159,6 +159,11 @@ public class EditorTests
         Assert.Contains("Character/Helmet: - ", screen);
         Assert.Contains("Character/PrimaryMeleeWeapon: - ", screen);
         Assert.Contains("HairMaskDropdown: Head Mask", screen);
+
+        screen = Run("select Firearms1HDropdown 2", "click Reset");
+
+        Assert.Contains("Firearms1HDropdown: Empty", screen);
+        Assert.Contains("Firearms/Frame: - ", screen);
     }
 
     [Fact]

@@ -396,6 +396,8 @@ namespace UnityEngine
         }
 
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite) => new RenderTexture(width, height, depthBuffer);
+
+        public static void ReleaseTemporary(RenderTexture temp) => Object.Destroy(temp);
     }
 
     public static class Graphics

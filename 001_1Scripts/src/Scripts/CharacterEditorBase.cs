@@ -133,6 +133,7 @@ namespace HeroEditor.Common
         {
             Character.Armor.Clear();
             for (var i = 0; i < Character.Bow.Count; i++) Character.Bow[i] = null;
+            for (var i = 0; i < Character.Firearms.Count; i++) Character.Firearms[i] = null;
 
             Character.Helmet = Character.HelmetMask = Character.Cape = Character.Back = Character.PrimaryMeleeWeapon = Character.SecondaryMeleeWeapon = Character.Shield = null;
             Character.Initialize();

@@ -14,9 +14,13 @@ namespace HeroEditor.Common
 
             t1.ReadPixels(new Rect(0, 0, rt.width, rt.height), 0, 0);
             t1.Apply();
+            RenderTexture.active = null;
+            RenderTexture.ReleaseTemporary(rt);
 
             var target = new Texture2D((int)sprite.rect.width, (int)sprite.rect.height);
             var colors = t1.GetPixels((int)sprite.textureRect.x, (int)sprite.textureRect.y, (int)sprite.textureRect.width, (int)sprite.textureRect.height);
+
+            Object.Destroy(t1);
 
             ClearTexture(target);
             target.SetPixels((int)sprite.textureRectOffset.x, (int)sprite.textureRectOffset.y, (int)sprite.textureRect.width, (int)sprite.textureRect.height, colors);

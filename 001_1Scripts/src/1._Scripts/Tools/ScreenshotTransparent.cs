@@ -38,6 +38,7 @@ namespace HeroEditor.Common.Tools
             Destroy(rt);
 
             var data = tex.EncodeToPNG();
+            Destroy(tex);
             var dir = new FileInfo(path).Directory;
 
             if (dir == null)
