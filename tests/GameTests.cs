@@ -307,6 +307,8 @@ public class GameTests
         var screen = Run("send GameController TakeScreenshotAndShare", "send GameController Vibrate", "send Demo ThirdDemoMethod");
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Screenshot.png")));
         Assert.Contains("UnityPlayer.currentActivity.startActivity(android.content.Intent)", screen);
+        Assert.Contains("FileProvider.getUriForFile(com.unity3d.player.UnityPlayer.currentActivity, com.samplestudio.roshambo.fileprovider, java.io.File)", screen);
+        Assert.DoesNotContain("file://", screen);
         Assert.Contains("Handheld: vibrate", screen);
         Assert.NotEqual(0f, Camera.main.transform.position.x);
         Assert.Equal(Application.internetReachability != NetworkReachability.NotReachable, GameController.Instance.CheckInternetAvailability());

@@ -34,7 +34,5 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class TitleGroupAttribute : Attribute { public TitleGroupAttribute(string title) { } }
 
-    public class SerializedMonoBehaviour : MonoBehaviour { }
-
     public class SerializedScriptableObject : ScriptableObject { }
 }

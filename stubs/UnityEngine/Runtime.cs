@@ -166,6 +166,7 @@ namespace UnityEngine
         public static bool isEditor { get; set; }
         public static int targetFrameRate { get; set; } = -1;
         public static string productName { get; set; } = "Rock Paper Scissors";
+        public static string identifier { get; set; } = "com.samplestudio.roshambo";
 
         // Setting: UNITY_PERSISTENT_DATA_PATH, or the start's --data argument; else a folder of the user's.
         public static string persistentDataPath

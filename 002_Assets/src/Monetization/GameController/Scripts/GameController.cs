@@ -163,7 +163,11 @@ public class GameController : MonoBehaviour
 
 		RenderTexture.active = null;
 
+		Destroy(so);
+
 		byte[] bytes = sss.EncodeToPNG();
+
+		Destroy(sss);
 
 		string path = System.IO.Path.Combine(Application.persistentDataPath, "Screenshot.png");
 		
@@ -190,10 +194,16 @@ public class GameController : MonoBehaviour
 
 			intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
 			
-			AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+
+			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+
+			AndroidJavaClass fileProviderClass = new AndroidJavaClass("androidx.core.content.FileProvider");
 			
-			AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + path);
+			AndroidJavaObject uriObject = fileProviderClass.CallStatic<AndroidJavaObject>("getUriForFile", currentActivity, Application.identifier + ".fileprovider", new AndroidJavaObject("java.io.File", path));
 		
+			intentObject.Call<AndroidJavaObject>("addFlags", intentClass.GetStatic<int>("FLAG_GRANT_READ_URI_PERMISSION"));
+
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), text + urlText);
@@ -201,10 +211,6 @@ public class GameController : MonoBehaviour
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
             
             intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
-
-			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-
-			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 
 			currentActivity.Call("startActivity", intentObject);
 		}
