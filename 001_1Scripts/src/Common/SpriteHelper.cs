@@ -6,7 +6,7 @@ namespace HeroEditor.Common
     {
         public static Texture2D CopyNotReadableSprite(Sprite sprite)
         {
-            var t1 = new Texture2D((int)sprite.texture.width, (int)sprite.texture.height);
+            var t1 = new Texture2D(sprite.texture.width, sprite.texture.height);
             var rt = RenderTexture.GetTemporary(sprite.texture.width, sprite.texture.height, 0, RenderTextureFormat.Default, RenderTextureReadWrite.Linear);
 
             Graphics.Blit(sprite.texture, rt);

@@ -76,7 +76,7 @@ public class DPad : MonoBehaviour
         if (Input.touchCount >= 1)
         {
             var firstTouch = Input.GetTouch(0);
-            var firstTouchPosition = (Vector3) firstTouch.position;
+            var firstTouchPosition = firstTouch.position;
             tapXPosition = _mainCamera
                 .ScreenToWorldPoint(new Vector3(firstTouchPosition.x, firstTouchPosition.y, _distanceToCamera)).x;
         }

@@ -103,7 +103,7 @@ public class DebugFPS : MonoBehaviour
 
         if (time > _lastInterval + _updateInterval)
         {
-            float fps = (float)_frames / (time - _lastInterval);
+            float fps = _frames / (time - _lastInterval);
             float ms = 1000f / Mathf.Max(fps, 0.00001f);
 
             _framesAvgTick += 1;
