@@ -877,8 +877,8 @@ public class PlayerController : MonoBehaviour
     {
         if (_numberOfWalls > 0 && !_dead)
         {
-            GameObject newWallPrefab = Instantiate(_wallPrefab, Vector3.one, Quaternion.identity);
-            newWallPrefab.transform.parent = _playerSpawnsParentTransform;
+            GameObject newWallGameObject = Instantiate(_wallPrefab, Vector3.one, Quaternion.identity);
+            newWallGameObject.transform.parent = _playerSpawnsParentTransform;
             _numberOfWalls--;
             _numberOfWallsTextMeshProUgui.text = _numberOfWalls.ToString();
         }

@@ -9,14 +9,14 @@ public class WallButton : MonoBehaviour
 {
     private float _reloadTime;
 
-    private Button _shootButton;
+    private Button _wallButton;
     private RectTransform _fillRectTransform;
     
     private PlayerController _playerController;
 
     private void Awake()
     {
-        _shootButton = GetComponent<Button>();
+        _wallButton = GetComponent<Button>();
         _fillRectTransform = transform.GetChild(0).GetComponent<RectTransform>();
         _playerController = FindObjectOfType<PlayerController>();
         _fillRectTransform.DOScaleY(0f, 0f);
@@ -36,6 +36,6 @@ public class WallButton : MonoBehaviour
     {
         _fillRectTransform.DOScaleY(0f, _reloadTime);
         yield return new WaitForSeconds(_reloadTime);
-        _shootButton.enabled = true;
+        _wallButton.enabled = true;
     }
 }

@@ -77,16 +77,16 @@ public class DebugController : MonoBehaviour
         _topLeftRectTransform.SetTopLeftAnchor();
         _topLeftRectTransform.pivot = new Vector2(0, 1);
 
-        VerticalLayoutGroup _topLeftVLG = _topLeftGO.AddComponent<VerticalLayoutGroup>();
-        _topLeftVLG.padding = new RectOffset(2, 2, 2, 2);
-        _topLeftVLG.spacing = 1;
-        _topLeftVLG.childAlignment = TextAnchor.UpperLeft;
-        _topLeftVLG.childForceExpandWidth = true;
-        _topLeftVLG.childForceExpandHeight = true;
+        VerticalLayoutGroup verticalLayoutGroup = _topLeftGO.AddComponent<VerticalLayoutGroup>();
+        verticalLayoutGroup.padding = new RectOffset(2, 2, 2, 2);
+        verticalLayoutGroup.spacing = 1;
+        verticalLayoutGroup.childAlignment = TextAnchor.UpperLeft;
+        verticalLayoutGroup.childForceExpandWidth = true;
+        verticalLayoutGroup.childForceExpandHeight = true;
 
-        ContentSizeFitter _topLeftCSF = _topLeftGO.AddComponent<ContentSizeFitter>();
-        _topLeftCSF.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
-        _topLeftCSF.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
+        ContentSizeFitter contentSizeFitter = _topLeftGO.AddComponent<ContentSizeFitter>();
+        contentSizeFitter.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
+        contentSizeFitter.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
 
         _topLeftImage = _topLeftGO.AddComponent<Image>();
         _topLeftImage.color = backgroundColor;
@@ -98,16 +98,16 @@ public class DebugController : MonoBehaviour
         _topCenterRectTransform.SetTopCenterAnchor();
         _topCenterRectTransform.pivot = new Vector2(0.5f, 1);
 
-        _topLeftVLG = _topCenterGO.AddComponent<VerticalLayoutGroup>();
-        _topLeftVLG.padding = new RectOffset(2, 2, 2, 2);
-        _topLeftVLG.spacing = 1;
-        _topLeftVLG.childAlignment = TextAnchor.UpperLeft;
-        _topLeftVLG.childForceExpandWidth = true;
-        _topLeftVLG.childForceExpandHeight = true;
+        verticalLayoutGroup = _topCenterGO.AddComponent<VerticalLayoutGroup>();
+        verticalLayoutGroup.padding = new RectOffset(2, 2, 2, 2);
+        verticalLayoutGroup.spacing = 1;
+        verticalLayoutGroup.childAlignment = TextAnchor.UpperLeft;
+        verticalLayoutGroup.childForceExpandWidth = true;
+        verticalLayoutGroup.childForceExpandHeight = true;
 
-        _topLeftCSF = _topCenterGO.AddComponent<ContentSizeFitter>();
-        _topLeftCSF.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
-        _topLeftCSF.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
+        contentSizeFitter = _topCenterGO.AddComponent<ContentSizeFitter>();
+        contentSizeFitter.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
+        contentSizeFitter.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
 
         _topCenterImage = _topCenterGO.AddComponent<Image>();
         _topCenterImage.color = backgroundColor;
@@ -119,16 +119,16 @@ public class DebugController : MonoBehaviour
         _topRightRectTransform.SetTopRightAnchor();
         _topRightRectTransform.pivot = new Vector2(1, 1);
 
-        _topLeftVLG = _topRightGO.AddComponent<VerticalLayoutGroup>();
-        _topLeftVLG.padding = new RectOffset(2, 2, 2, 2);
-        _topLeftVLG.spacing = 1;
-        _topLeftVLG.childAlignment = TextAnchor.UpperLeft;
-        _topLeftVLG.childForceExpandWidth = true;
-        _topLeftVLG.childForceExpandHeight = true;
+        verticalLayoutGroup = _topRightGO.AddComponent<VerticalLayoutGroup>();
+        verticalLayoutGroup.padding = new RectOffset(2, 2, 2, 2);
+        verticalLayoutGroup.spacing = 1;
+        verticalLayoutGroup.childAlignment = TextAnchor.UpperLeft;
+        verticalLayoutGroup.childForceExpandWidth = true;
+        verticalLayoutGroup.childForceExpandHeight = true;
 
-        _topLeftCSF = _topRightGO.AddComponent<ContentSizeFitter>();
-        _topLeftCSF.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
-        _topLeftCSF.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
+        contentSizeFitter = _topRightGO.AddComponent<ContentSizeFitter>();
+        contentSizeFitter.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
+        contentSizeFitter.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
 
         _topRightImage = _topRightGO.AddComponent<Image>();
         _topRightImage.color = backgroundColor;
@@ -140,16 +140,16 @@ public class DebugController : MonoBehaviour
         _bottomLeftRectTransform.SetBottomLeftAnchor();
         _bottomLeftRectTransform.pivot = new Vector2(0, 0);
 
-        _topLeftVLG = _bottomLeftGO.AddComponent<VerticalLayoutGroup>();
-        _topLeftVLG.padding = new RectOffset(2, 2, 2, 2);
-        _topLeftVLG.spacing = 1;
-        _topLeftVLG.childAlignment = TextAnchor.UpperLeft;
-        _topLeftVLG.childForceExpandWidth = true;
-        _topLeftVLG.childForceExpandHeight = true;
+        verticalLayoutGroup = _bottomLeftGO.AddComponent<VerticalLayoutGroup>();
+        verticalLayoutGroup.padding = new RectOffset(2, 2, 2, 2);
+        verticalLayoutGroup.spacing = 1;
+        verticalLayoutGroup.childAlignment = TextAnchor.UpperLeft;
+        verticalLayoutGroup.childForceExpandWidth = true;
+        verticalLayoutGroup.childForceExpandHeight = true;
 
-        _topLeftCSF = _bottomLeftGO.AddComponent<ContentSizeFitter>();
-        _topLeftCSF.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
-        _topLeftCSF.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
+        contentSizeFitter = _bottomLeftGO.AddComponent<ContentSizeFitter>();
+        contentSizeFitter.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
+        contentSizeFitter.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
 
         _bottomLeftImage = _bottomLeftGO.AddComponent<Image>();
         _bottomLeftImage.color = backgroundColor;
@@ -161,16 +161,16 @@ public class DebugController : MonoBehaviour
         _bottomCenterRectTransform.SetBottomCenterAnchor();
         _bottomCenterRectTransform.pivot = new Vector2(0.5f, 0);
 
-        _topLeftVLG = _bottomCenterGO.AddComponent<VerticalLayoutGroup>();
-        _topLeftVLG.padding = new RectOffset(2, 2, 2, 2);
-        _topLeftVLG.spacing = 1;
-        _topLeftVLG.childAlignment = TextAnchor.UpperLeft;
-        _topLeftVLG.childForceExpandWidth = true;
-        _topLeftVLG.childForceExpandHeight = true;
+        verticalLayoutGroup = _bottomCenterGO.AddComponent<VerticalLayoutGroup>();
+        verticalLayoutGroup.padding = new RectOffset(2, 2, 2, 2);
+        verticalLayoutGroup.spacing = 1;
+        verticalLayoutGroup.childAlignment = TextAnchor.UpperLeft;
+        verticalLayoutGroup.childForceExpandWidth = true;
+        verticalLayoutGroup.childForceExpandHeight = true;
 
-        _topLeftCSF = _bottomCenterGO.AddComponent<ContentSizeFitter>();
-        _topLeftCSF.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
-        _topLeftCSF.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
+        contentSizeFitter = _bottomCenterGO.AddComponent<ContentSizeFitter>();
+        contentSizeFitter.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
+        contentSizeFitter.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
 
         _bottomCenterImage = _bottomCenterGO.AddComponent<Image>();
         _bottomCenterImage.color = backgroundColor;
@@ -182,16 +182,16 @@ public class DebugController : MonoBehaviour
         _bottomRightRectTransform.SetBottomRightAnchor();
         _bottomRightRectTransform.pivot = new Vector2(1, 0);
 
-        _topLeftVLG = _bottomRightGO.AddComponent<VerticalLayoutGroup>();
-        _topLeftVLG.padding = new RectOffset(2, 2, 2, 2);
-        _topLeftVLG.spacing = 1;
-        _topLeftVLG.childAlignment = TextAnchor.UpperLeft;
-        _topLeftVLG.childForceExpandWidth = true;
-        _topLeftVLG.childForceExpandHeight = true;
+        verticalLayoutGroup = _bottomRightGO.AddComponent<VerticalLayoutGroup>();
+        verticalLayoutGroup.padding = new RectOffset(2, 2, 2, 2);
+        verticalLayoutGroup.spacing = 1;
+        verticalLayoutGroup.childAlignment = TextAnchor.UpperLeft;
+        verticalLayoutGroup.childForceExpandWidth = true;
+        verticalLayoutGroup.childForceExpandHeight = true;
 
-        _topLeftCSF = _bottomRightGO.AddComponent<ContentSizeFitter>();
-        _topLeftCSF.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
-        _topLeftCSF.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
+        contentSizeFitter = _bottomRightGO.AddComponent<ContentSizeFitter>();
+        contentSizeFitter.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
+        contentSizeFitter.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
 
         _bottomRightImage = _bottomRightGO.AddComponent<Image>();
         _bottomRightImage.color = backgroundColor;
@@ -222,9 +222,9 @@ public class DebugController : MonoBehaviour
 
     }
 
-    public void SetAnchorPosition(AnchorType aPosition, RectTransform rectTransform)
+    public void SetAnchorPosition(AnchorType anchor, RectTransform rectTransform)
     {
-        switch (aPosition)
+        switch (anchor)
         {
             case AnchorType.TopLeft:
                 if (!_topLeftGO.activeInHierarchy)
@@ -272,9 +272,9 @@ public class DebugController : MonoBehaviour
             _bottomRightGO.SetActive(false);
     }
 
-    public void SetAnchorPosition(AnchorType aPosition, RectTransform rectTransform, TextMeshProUGUI text)
+    public void SetAnchorPosition(AnchorType anchor, RectTransform rectTransform, TextMeshProUGUI text)
     {
-        switch (aPosition)
+        switch (anchor)
         {
             case AnchorType.TopLeft:
                 if (!_topLeftGO.activeInHierarchy)

@@ -147,27 +147,27 @@ public class GameController : MonoBehaviour
 
 		Camera cam = Camera.main;
 
-		RenderTexture so = new RenderTexture(width, height, 24);
+		RenderTexture renderTexture = new RenderTexture(width, height, 24);
 
-		cam.targetTexture = so;
+		cam.targetTexture = renderTexture;
 
-		Texture2D sss = new Texture2D(width, height, TextureFormat.RGB24, false);
+		Texture2D screenshot = new Texture2D(width, height, TextureFormat.RGB24, false);
 
 		cam.Render();
 		
-		RenderTexture.active = so;
+		RenderTexture.active = renderTexture;
 
-		sss.ReadPixels(new Rect(0, 0, width, height), 0, 0);
+		screenshot.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 
 		cam.targetTexture = null;
 
 		RenderTexture.active = null;
 
-		Destroy(so);
+		Destroy(renderTexture);
 
-		byte[] bytes = sss.EncodeToPNG();
+		byte[] bytes = screenshot.EncodeToPNG();
 
-		Destroy(sss);
+		Destroy(screenshot);
 
 		string path = System.IO.Path.Combine(Application.persistentDataPath, "Screenshot.png");
 		
