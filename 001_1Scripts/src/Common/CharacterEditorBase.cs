@@ -296,10 +296,8 @@ namespace HeroEditor.Common
             {
                 string[] parts = { StringResources.GetString07(), StringResources.GetString08(), StringResources.GetString12(), StringResources.GetString09(), StringResources.GetString10(), StringResources.GetString05(), StringResources.GetString11(), StringResources.GetString13(), StringResources.GetString03() };
 
-                for (var i = 0; i < parts.Length; i++)
+                foreach (var part in parts)
                 {
-                    var part = parts[i];
-
                     Character.Armor.RemoveAll(x => x.name == part);
                 }
             }
@@ -323,10 +321,8 @@ namespace HeroEditor.Common
             {
                 string[] parts = { StringResources.GetString14(), StringResources.GetString04(), StringResources.GetString06() };
 
-                for (var i = 0; i < parts.Length; i++)
+                foreach (var part in parts)
                 {
-                    var part = parts[i];
-
                     Character.Armor.RemoveAll(x => x.name == part);
                 }
             }

@@ -16,7 +16,7 @@ public class UIViewCoin : MonoBehaviour
 
     private void Start()
     {
-        _coinText.text = (string.Format("{0:n0}", SaveGameController.Instance.SaveGameData.Coin));
+        _coinText.text = string.Format("{0:n0}", SaveGameController.Instance.SaveGameData.Coin);
         _coinAmount = SaveGameController.Instance.SaveGameData.Coin;
     }
 
@@ -71,12 +71,12 @@ public class UIViewCoin : MonoBehaviour
         {
             float progress = timer / _duration;
             _coinAmount = (int)Mathf.Lerp(startAmount, targetAmount, progress);
-            _coinText.text = (string.Format("{0:n0}", _coinAmount));
+            _coinText.text = string.Format("{0:n0}", _coinAmount);
 
             yield return null;
         }
 
         _coinAmount = targetAmount;
-        _coinText.text = (string.Format("{0:n0}", _coinAmount));
+        _coinText.text = string.Format("{0:n0}", _coinAmount);
     }
 }

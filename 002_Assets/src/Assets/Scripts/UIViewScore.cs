@@ -18,7 +18,7 @@ public class UIViewScore : MonoBehaviour
 
     private void Start()
     {
-        _scoreText.text = (string.Format("{0:n0}", SaveGameController.Instance.SaveGameData.Score));
+        _scoreText.text = string.Format("{0:n0}", SaveGameController.Instance.SaveGameData.Score);
         _scoreAmount = SaveGameController.Instance.SaveGameData.Score;
     }
 
@@ -49,12 +49,12 @@ public class UIViewScore : MonoBehaviour
         {
             float progress = timer / _duration;
             _scoreAmount = (int)Mathf.Lerp(startAmount, targetAmount, progress);
-            _scoreText.text = (string.Format("{0:n0}", _scoreAmount));
+            _scoreText.text = string.Format("{0:n0}", _scoreAmount);
 
             yield return null;
         }
 
         _scoreAmount = targetAmount;
-        _scoreText.text = (string.Format("{0:n0}", _scoreAmount));
+        _scoreText.text = string.Format("{0:n0}", _scoreAmount);
     }
 }

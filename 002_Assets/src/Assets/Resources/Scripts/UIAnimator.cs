@@ -89,13 +89,9 @@ public class UIAnimator : MonoBehaviour
         }
         else if (_displayAnimation == DisplayAnimationType.ScaleAtCenter)
         {
-            Vector2 screenPointToWorldPoint = Vector2.zero;
-            Vector2 anchoredPosition = Vector2.zero;
             _uiRectTransform.SetPivot(new Vector2(0.5f, 0.5f));
-            screenPointToWorldPoint = _mainCamera.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, _mainCamera.nearClipPlane));
+            Vector2 screenPointToWorldPoint = _mainCamera.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, _mainCamera.nearClipPlane));
             _uiRectTransform.position = _uiRectTransform.position.NewY(screenPointToWorldPoint.y);
-            anchoredPosition = _uiRectTransform.anchoredPosition;
-            _uiRectTransform.anchoredPosition = anchoredPosition;
             _uiRectTransform.localScale = Vector3.zero;
             _uiRectTransform.DOScale(Vector3.one, _displayDuration).SetEase(_hideEase).SetUpdate(true);            
         }        
@@ -152,11 +148,9 @@ public class UIAnimator : MonoBehaviour
         }
         else if (_displayAnimation == DisplayAnimationType.ScaleAtCenter)
         {
-            Vector2 screenPointToWorldPoint = Vector2.zero;
-            Vector2 anchoredPosition = Vector2.zero;
-            screenPointToWorldPoint = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, Camera.main.nearClipPlane));
+            Vector2 screenPointToWorldPoint = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, Camera.main.nearClipPlane));
             _uiRectTransform.position = _uiRectTransform.position.NewY(screenPointToWorldPoint.y);
-            anchoredPosition = _uiRectTransform.anchoredPosition;
+            Vector2 anchoredPosition = _uiRectTransform.anchoredPosition;
             anchoredPosition.y += _uiRectTransform.sizeDelta.y / 2f;
             _uiRectTransform.anchoredPosition = anchoredPosition;
         }

@@ -67,9 +67,7 @@ public static class RandomExtension
     {
         for (int i = numArray.Length - 1; i >= 0; i--)
         {
-            bool random2 = WeightedBool(numArray[i]);
-
-            if (random2 == true)
+            if (WeightedBool(numArray[i]))
             {
                 return i;
             }
@@ -82,9 +80,7 @@ public static class RandomExtension
     {
         for (int i = numList.Count - 1; i >= 0; i--)
         {
-            bool random2 = WeightedBool(numList[i]);
-
-            if (random2 == true)
+            if (WeightedBool(numList[i]))
             {
                 return i;
             }
@@ -161,29 +157,29 @@ public static class RandomExtension
     /// <param name="alpha">The chance to pass over each float, from highest to lowest. A lower alpha makes higher floats more likely.</param>
     public static int RoundRobinTournamentSelection(float[] numArray, float alpha)
     {
-        float[][] numArray2 = new float[numArray.Length][];
+        float[][] valueIndexPairs = new float[numArray.Length][];
 
         for (int i = 0; i < numArray.Length; i++)
         {
-            numArray2[i] = new float[2];
-            numArray2[i][0] = numArray[i];
-            numArray2[i][1] = i;
+            valueIndexPairs[i] = new float[2];
+            valueIndexPairs[i][0] = numArray[i];
+            valueIndexPairs[i][1] = i;
         }
 
-        numArray2 = numArray2.OrderBy(x => x[0]).ToArray();
-        Array.Reverse(numArray2);
+        valueIndexPairs = valueIndexPairs.OrderBy(x => x[0]).ToArray();
+        Array.Reverse(valueIndexPairs);
 
-        for (int i = 0; i < numArray2.Length; i++)
+        for (int i = 0; i < valueIndexPairs.Length; i++)
         {
             float random = UnityEngine.Random.Range(0f, 1f);
 
             if (random > alpha)
             {
-                return (int)numArray2[i][1];
+                return (int)valueIndexPairs[i][1];
             }
         }
 
-        return (int)numArray2[numArray2.Length - 1][1];
+        return (int)valueIndexPairs[valueIndexPairs.Length - 1][1];
     }
 
     /// <summary>
@@ -194,29 +190,29 @@ public static class RandomExtension
     /// <param name="alpha">The chance to pass over each float, from highest to lowest. A lower alpha makes higher floats more likely.</param>
     public static int RoundRobinTournamentSelection(List<float> numList, float alpha)
     {
-        float[][] numArray2 = new float[numList.Count][];
+        float[][] valueIndexPairs = new float[numList.Count][];
 
         for (int i = 0; i < numList.Count; i++)
         {
-            numArray2[i] = new float[2];
-            numArray2[i][0] = numList[i];
-            numArray2[i][1] = i;
+            valueIndexPairs[i] = new float[2];
+            valueIndexPairs[i][0] = numList[i];
+            valueIndexPairs[i][1] = i;
         }
 
-        numArray2 = numArray2.OrderBy(x => x[0]).ToArray();
-        Array.Reverse(numArray2);
+        valueIndexPairs = valueIndexPairs.OrderBy(x => x[0]).ToArray();
+        Array.Reverse(valueIndexPairs);
 
-        for (int i = 0; i < numArray2.Length; i++)
+        for (int i = 0; i < valueIndexPairs.Length; i++)
         {
             float random = UnityEngine.Random.Range(0f, 1f);
 
             if (random > alpha)
             {
-                return (int)numArray2[i][1];
+                return (int)valueIndexPairs[i][1];
             }
         }
 
-        return (int)numArray2[numArray2.Length - 1][1];
+        return (int)valueIndexPairs[valueIndexPairs.Length - 1][1];
     }
 
     /// <summary>
