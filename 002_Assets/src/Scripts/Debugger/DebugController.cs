@@ -67,7 +67,7 @@ public class DebugController : MonoBehaviour
         _debugRectTransform.anchoredPosition = Vector2Extension.zero;
         _debugRectTransform.sizeDelta = Vector2Extension.zero;
         _debugRectTransform.SetStretchStretchAnchor();
-        _debugRectTransform.pivot = new Vector2(0.5f, 0.5f);
+        _debugRectTransform.pivot = Vector2Extension.half;
         _debugRectTransform.localScale = Vector3Extension.one;
 
         // TopLeft

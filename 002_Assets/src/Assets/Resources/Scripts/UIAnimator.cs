@@ -25,11 +25,11 @@ public class UIAnimator : MonoBehaviour
 
     [HideIf("DisplayPositionValidation", true)]
     [SerializeField]
-    Vector3 _displayPosition = new Vector3(0f, 0f, 0f);
+    Vector3 _displayPosition = Vector3.zero;
     [HideIf("HidePositionValidation", true)]
     [SerializeField]
-    Vector3 _hidePosition = new Vector3(0f, 0f, 0f);
-    Vector3 _hidePositionBackground = new Vector3(0f, 0f, 0f);
+    Vector3 _hidePosition = Vector3.zero;
+    Vector3 _hidePositionBackground = Vector3.zero;
     [SerializeField]
     Ease _displayEase = Ease.OutBack;
     [SerializeField]
@@ -82,14 +82,14 @@ public class UIAnimator : MonoBehaviour
             {
                 _uiRectTransform.SetPivot(new Vector2(0.5f, 1f));
                 _uiRectTransform.anchoredPosition = _displayPosition;
-                _uiRectTransform.SetPivot(new Vector2(0.5f, 0.5f));
+                _uiRectTransform.SetPivot(Vector2Extension.half);
                 _uiRectTransform.localScale = Vector3.zero;
                 _uiRectTransform.DOScale(Vector3.one, _displayDuration).SetEase(_displayEase).SetUpdate(true);
             }
         }
         else if (_displayAnimation == DisplayAnimationType.ScaleAtCenter)
         {
-            _uiRectTransform.SetPivot(new Vector2(0.5f, 0.5f));
+            _uiRectTransform.SetPivot(Vector2Extension.half);
             Vector2 screenPointToWorldPoint = _mainCamera.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, _mainCamera.nearClipPlane));
             _uiRectTransform.position = _uiRectTransform.position.NewY(screenPointToWorldPoint.y);
             _uiRectTransform.localScale = Vector3.zero;
@@ -106,7 +106,7 @@ public class UIAnimator : MonoBehaviour
         }
         else if (_hideAnimation == HideAnimationType.ScaleAtCenterOfGameObject)
         {
-            _uiRectTransform.SetPivot(new Vector2(0.5f, 0.5f));
+            _uiRectTransform.SetPivot(Vector2Extension.half);
             _uiRectTransform.localScale = Vector3.one;
             _uiRectTransform.DOScale(Vector3.zero, _hideDuration).SetEase(_hideEase).SetUpdate(true);
         }
