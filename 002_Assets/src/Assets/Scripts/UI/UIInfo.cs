@@ -294,7 +294,7 @@ public class UIInfo : MonoBehaviour
 
     public void ShopEnticement()
     {
-        const InfoType info = InfoType.HardDifficultyUnlockedInfo;
+        const InfoType info = InfoType.ShopEnticement;
         const string titleText = "Congratulations!";
         const string contentText = "You've collected 100 coins! Visit the shop to upgrade your character!";
 
