@@ -155,6 +155,27 @@ public class GameRulesTests
         Assert.Equal(likelihood, Get<float>(EnemyController.Instance, "_baseSpawnLikelihood"));
     }
 
+    // A dead enemy lies still until its death animation ends, also once a round has ended with the most dead enemies.
+    [Fact]
+    public void ADeadEnemyLiesStillUntilItsDeathAnimationEnds()
+    {
+        Round();
+        Run("send EnemyController EnemyDead", "send EnemyController EnemyDead", "send EnemyController EnemyDead", "send Player DealDamage 100", "wait 4.5", "click Retry", "wait 2.5");
+        var enemy = Object.FindObjectOfType<Enemy>();
+
+        for (var i = 0; i < 600 && !enemy.Attack; i++)
+        {
+            Engine.Step();
+        }
+
+        enemy.Die();
+        var x = enemy.transform.position.x;
+        Run("wait 0.65");
+        Assert.True(enemy != null);
+        Assert.Equal(x, enemy.transform.position.x);
+    }
+
+    // The health bar shrinks with the health, halved below a tenth.
     [Fact]
     public void PauseWaitsForTheIntroAndHealthIsCapped()
     {
@@ -163,6 +184,8 @@ public class GameRulesTests
         Assert.Contains("UI: Game ", Run("click Play", "click Easy", "click Pause"));
         Assert.Contains("health 70", Run("wait 2.5", "send Player DealDamage 55", "send Player Heal 25"));
         Assert.Contains("health 100", Run("send Player Heal 50"));
+        Assert.Contains("health 6 (bar 0.03)", Run("send Player DealDamage 94", "wait 0.5"));
+        Assert.Contains("health 4 (bar 0.02)", Run("send Player DealDamage 2", "wait 0.5"));
         Assert.Contains("UI: Pause ", Run("click Pause"));
     }
 

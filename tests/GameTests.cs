@@ -274,6 +274,7 @@ public class GameTests
         Assert.Contains("open URL https://store.example/developer?id=Sample+Studio", screen);
         Assert.Contains("open URL https://social.example/pg/Sample-Studio/about/", screen);
         Assert.Contains("open URL https://store.example/details?id=com.samplestudio.roshambo", screen);
+        Assert.Equal(4, screen.Split("Audio: play ButtonClick").Length - 1);
     }
 
     [Fact]
@@ -309,6 +310,7 @@ public class GameTests
         Assert.Contains("UnityPlayer.currentActivity.startActivity(android.content.Intent)", screen);
         Assert.Contains("FileProvider.getUriForFile(com.unity3d.player.UnityPlayer.currentActivity, com.samplestudio.roshambo.fileprovider, java.io.File)", screen);
         Assert.DoesNotContain("file://", screen);
+        Assert.Contains("Intent.setType(image/png)", screen);
         Assert.Contains("Handheld: vibrate", screen);
         Assert.NotEqual(0f, Camera.main.transform.position.x);
         Assert.Equal(Application.internetReachability != NetworkReachability.NotReachable, GameController.Instance.CheckInternetAvailability());
@@ -333,6 +335,12 @@ public class GameTests
 
         Run("click Debug Screen");
         Assert.Contains("Debug Screen (Bottom Right)", Run("wait 0.1"));
+
+        // A second overlay removes itself, and logs nothing.
+        UnityEngine.Object.Instantiate(GameObject.Find("DebugController"));
+        var lines = File.ReadAllLines(Path.Combine(Application.persistentDataPath, "Debug.dat")).Length;
+        Run("wait 0.1", "send UICrossPromotion Yes");
+        Assert.Equal(lines + 2, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "Debug.dat")).Length);
     }
 
     [Fact]
@@ -347,6 +355,12 @@ public class GameTests
         Assert.Contains("Play colour #FFFF00FF, CrossPromotion position (0.00, 0.00, 0.00), RewardVideo scale 1.10", screen);
         Assert.Contains("SuperchargeText scale 1.00", Run("send SuperchargeText Display", "wait 0.98"));
         Assert.Contains("SuperchargeText scale 0.00", Run("wait 1"));
+
+        var moved = new GameObject("Moved");
+        moved.transform.position = new Vector3(1f, 2f, 5f);
+        moved.AddComponent<TransformPositionAnimator>().StartAnimation();
+        Run("wait 1");
+        Assert.Equal(new Vector3(1f, 2f, 5f), moved.transform.position);
 
         Round();
         var paused = GameObject.Find("PausedText").transform;

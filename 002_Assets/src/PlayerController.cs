@@ -793,7 +793,7 @@ public class PlayerController : MonoBehaviour
 
             if (healthRatio < 0.05f)
             {
-                healthRatio = Mathf.Min(healthRatio, 0.1f);
+                healthRatio = healthRatio / 2f;
             }
             else if (healthRatio < 0.1f)
             {

@@ -1,7 +1,7 @@
 // Stand-in for Unity's player loop and scene loader: the stand-in's own entry points (NewScene,
 // EndLoad, Prefab, Step, Run and the simulated input) plus what Unity does for scripts every frame:
 // messages found by reflection, coroutines, Invoke, plain 2D trigger physics, mouse messages,
-// deferred Destroy, Instantiate with re-pointed references. No drawing.
+// deferred Destroy (with OnDestroy), Instantiate with re-pointed references. No drawing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -359,6 +359,7 @@ namespace UnityEngine
 
             if (obj is Component component && component.gameObject != null)
             {
+                Destroyed(component);
                 component.gameObject.Components.Remove(component);
             }
 
@@ -374,11 +375,21 @@ namespace UnityEngine
 
             foreach (var component in go.Components)
             {
+                Destroyed(component);
                 component.IsDestroyed = true;
             }
 
             go.IsDestroyed = true;
             Objects.Remove(go);
+        }
+
+        // OnDestroy, for a script that was awake.
+        private static void Destroyed(Component component)
+        {
+            if (component is Behaviour behaviour && behaviour.Awoken && !behaviour.IsDestroyed)
+            {
+                Call(behaviour, "OnDestroy");
+            }
         }
 
         #endregion

@@ -51,7 +51,7 @@ public class Enemy : MonoBehaviour {
 
 	public bool Dead { get { return _dead; } private set { _dead = value; } }
 
-	public bool AttackWall { get { return _attackWall; } private set { _attackWall = false; } }
+	public bool AttackWall { get { return _attackWall; } private set { _attackWall = value; } }
 
 	private float _scale;															// 缩放
 
@@ -130,6 +130,10 @@ public class Enemy : MonoBehaviour {
 	}
 
 	private void OnTriggerExit2D(Collider2D other) {
+		if (_dead) {
+			return;
+		}
+
 		if (other.gameObject.CompareTag("Player")) {
 			_attack = false;
 			_takingDamage = false;

@@ -52,6 +52,8 @@ public class EnemyController : MonoBehaviour {
 		for (int i = 0; i < _childCount; i++) {								// 遍历子对象
 			Destroy(transform.GetChild(i).gameObject);						// 销毁子对象
 		}
+
+		_numberOfDeadEnemies = 0;											// 重置死亡敌人数量
 	}
 
 	public void UpdateAdvantageTypeForAllEnemies() {						// 更新所有敌人的优势类型
@@ -171,8 +173,9 @@ public class EnemyController : MonoBehaviour {
 
 			if (enemy.Dead) {												// 如果敌人已经死亡
 				numberOfDeadEnemies++;										// 增加死亡敌人数量
-				if (numberOfDeadEnemies >= _maximumNumberOfDeadEnemies) {	// 如果死亡敌人数量达到最大阈值
+				if (numberOfDeadEnemies > _maximumNumberOfDeadEnemies) {	// 如果死亡敌人数量大于最大阈值
 					Destroy(childObject);									// 销毁子对象
+					_numberOfDeadEnemies--;									// 减少死亡敌人数量
 				}
 			}
 		}

@@ -10,7 +10,7 @@ public class TransformPositionAnimator : MonoBehaviour
     private Transform transform;
     
     [SerializeField] private PositionType _positionType;
-    private Vector2 _sourcePosition;
+    private Vector3 _sourcePosition;
     [SerializeField] private Vector2 _animationPosition;
     [SerializeField] private Ease _ease = Ease.OutSine;
     [SerializeField] private bool _animateOnStart;

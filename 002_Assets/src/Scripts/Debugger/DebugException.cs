@@ -23,6 +23,11 @@ public class DebugException : MonoBehaviour
 
     }
 
+    private void OnDestroy()
+    {
+        Application.logMessageReceived -= HandleUnityLog;
+    }
+
     private void HandleUnityLog(string logString, string stackTrace, LogType log)
     {
         if (log == LogType.Exception)

@@ -93,7 +93,7 @@ public class UIAnimator : MonoBehaviour
             Vector2 screenPointToWorldPoint = _mainCamera.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, _mainCamera.nearClipPlane));
             _uiRectTransform.position = _uiRectTransform.position.NewY(screenPointToWorldPoint.y);
             _uiRectTransform.localScale = Vector3.zero;
-            _uiRectTransform.DOScale(Vector3.one, _displayDuration).SetEase(_hideEase).SetUpdate(true);            
+            _uiRectTransform.DOScale(Vector3.one, _displayDuration).SetEase(_displayEase).SetUpdate(true);            
         }        
     }
     public void HideAnimation()

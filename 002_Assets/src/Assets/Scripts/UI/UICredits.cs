@@ -100,8 +100,6 @@ public class UICredits : MonoBehaviour
 
     private void DisplayWebpage(string url)
     {
-        AudioController.Instance.PlayButtonClickSoundEffect();
-
         if (Application.platform == RuntimePlatform.WindowsEditor ||
             Application.platform == RuntimePlatform.Android ||
             Application.platform == RuntimePlatform.IPhonePlayer)

@@ -210,7 +210,7 @@ public class GameController : MonoBehaviour
             
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
             
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
 			currentActivity.Call("startActivity", intentObject);
 		}
